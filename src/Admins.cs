@@ -63,6 +63,7 @@ public class Admins : MonoBehaviour
     public GameObject holeClosed;
 
     public Text crystalsTxt;
+    public Color colorForText;
     private void Awake()
     {
 

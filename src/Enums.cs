@@ -1,6 +1,5 @@
-public enum Cohort {Default, bb1Controls, bb1ContrCamera}
 public enum GameState { Game, Pause, Death, Passed, Other, Menu }
-public enum Vers { bb1, bb2, bb1ControldAndLevels, bb1Closed, bb1Big }
+public enum Vers { bb1, bb2, bb1ControldAndLevels, bb1Closed, bb1Big, defaultGo }
 public enum Fades {Out, In}
 public enum CameraShakeState {FadingIn, FadingOut, Sustained, Inactive}
 public enum ColorValues { R, G, B, A, Hue, Saturation, Value }

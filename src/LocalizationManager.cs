@@ -16,6 +16,11 @@ public class LocalizationManager : MonoBehaviour
     Dictionary<string, string> localization;
     int currentLanguage;
 
+    private void Awake()
+    {
+        instance = this;
+    }
+
     public string GetString(string key)
     {
         if (localization != null)

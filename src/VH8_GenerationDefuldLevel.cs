@@ -56,10 +56,7 @@ public class VH8_GenerationDefuldLevel : MonoBehaviour
                                         bombs.transform.position = child.transform.position;
                                         bombs.transform.eulerAngles = child.transform.eulerAngles;
                                         bombs.transform.localScale = child.transform.localScale;
-                                        // Destroy on a Transform fails because a Transform cannot
-                                        // be removed, so the original bomb object stays next to
-                                        // its replacement.
-                                        Destroy(child);
+                                        Destroy(child.gameObject);
                                 }
                         }
                         else if (child.tag == "Player")

@@ -78,7 +78,7 @@ namespace BB2
 
         private Coroutine cor;
         
-        private LevelInfo li;
+        private global::LevelInfo li;
 
         public Image sl;
         
@@ -132,11 +132,11 @@ namespace BB2
             
             // The hole type is read from the prefab before instantiation, so the matching hole
             // object is active when the level appears.
-            if (levelPrefabs[level].GetComponent<LevelInfo>().hole == Hole.standard) {
+            if (levelPrefabs[level].GetComponent<global::LevelInfo>().hole == Hole.standard) {
                 unitaz.SetActive(false);
                 standardHole.SetActive(true);
             }
-            else if (levelPrefabs[level].GetComponent<LevelInfo>().hole == Hole.unitaz) {
+            else if (levelPrefabs[level].GetComponent<global::LevelInfo>().hole == Hole.unitaz) {
                 unitaz.SetActive(true);
                 standardHole.SetActive(false);
             }
@@ -151,7 +151,7 @@ namespace BB2
                 level1 = Instantiate(levelPrefabs[level]);
             }
             // If neither branch ran, level1 is still null and this line throws.
-            li = level1.GetComponent<LevelInfo>();
+            li = level1.GetComponent<global::LevelInfo>();
 
             for (int i = 0; i < polya.Length; i++) {
                 polya[i].material = li.ringColor;
@@ -180,7 +180,7 @@ namespace BB2
 
             // Every bomb gets a shockwave child and a Pulse whose big sphere comes from this
             // component.
-            if (FindObjectOfType<LevelInfo>().bombPulse) {
+            if (FindObjectOfType<global::LevelInfo>().bombPulse) {
                 foreach (var bomb in bombs) {
                     Instantiate(boomwave, bomb.transform);
                     bomb.AddComponent<Pulse>().bigSphere = sphere;

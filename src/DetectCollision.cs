@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Turns this object off on contact with any object on layer layerID.
 /// </summary>
-public class VH8_DetectCollision : MonoBehaviour
+public class DetectCollision : MonoBehaviour
 {
         public int layerID;
         void OnCollisionEnter(Collision collision)
