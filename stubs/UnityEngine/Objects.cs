@@ -77,6 +77,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public T[] GetComponentsInChildren<T>() => transform.GetComponentsInChildren<T>();
 
         public T AddComponent<T>() where T : Component, new()

@@ -157,7 +157,7 @@ namespace UnityEngine
             {
                 foreach (var op in loading.ToList())
                 {
-                    op.progress = Math.Min(0.9f, op.progress + 0.3f);
+                    op.progress = Math.Min(0.9f, op.progress + 0.1f);
                     if (op.progress < 0.9f) continue;
                     op.isDone = true;
                     op.progress = 1;
