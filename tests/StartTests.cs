@@ -1,73 +1,53 @@
 using System.Globalization;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
+using static Play;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class StartTests
 {
-    static void Scenes(bool beta)
-    {
-        PlayerPrefs.DeleteAll();
-        SceneManager.Register(0, "Start", () => new GameObject("ABTestManager").AddComponent<ABTestManager>().beta = beta);
-        for (int i = 1; i <= 4; i++) SceneManager.Register(i, "Scene" + i, () => { });
-        VoodooSauce.abTests = new[] { "Default", "bb1Controls", "bb1ContrCamera" };
-        SceneManager.LoadNow(0);
-        Engine.Frame();
-    }
-
-    static void Click(string method, params object[] args)
-    {
-        Engine.Send(Object.FindObjectOfType<ABTestManager>(), method, args);
-        Engine.Frame();
-    }
-
     [Fact]
     public void G1_VariantButtonsSaveVersionSetCohortAndLoadScene()
     {
-        Scenes(true);
-        Click("BB1");
-        Assert.Equal((0, "Default", 1), (PlayerPrefs.GetInt("v"), VoodooSauce.GetPlayerCohort(), SceneManager.GetActiveScene().buildIndex));
-        Scenes(true);
-        Click("BB1Camera");
-        Assert.Equal((4, "bb1ContrCamera", 3), (PlayerPrefs.GetInt("v"), VoodooSauce.GetPlayerCohort(), SceneManager.GetActiveScene().buildIndex));
-        Scenes(true);
-        Click("BB1Closed");
-        Assert.Equal((5, 3), (PlayerPrefs.GetInt("v"), SceneManager.GetActiveScene().buildIndex));
-        Scenes(true);
-        Click("LornetraGame", true);
-        Assert.Equal(4, SceneManager.GetActiveScene().buildIndex);
+        foreach (var (button, v, cohort, scene) in new[] { ("BB1", 0, "Default", 1), ("BB1Camera", 4, "bb1ContrCamera", 3), ("BB1Closed", 5, null, 3), ("BB1Big", 6, null, 3) })
+        {
+            Start(0, 9);
+            Run("click ABTestManager " + button, "frames 1");
+            Assert.Equal((v, cohort, scene), (PlayerPrefs.GetInt("v"), VoodooSauce.GetPlayerCohort(), SceneIndex));
+        }
+        Start(0);
+        Run("click ABTestManager LornetraGame true", "frames 1");
+        Assert.Equal(4, SceneIndex);
     }
 
     [Fact]
     public void G1_ActivateTestTakesOnlyKnownTestIndices()
     {
-        Scenes(true);
-        Click("ActivateTest", 0);
-        Click("ActivateTest", 3);
-        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
-        PlayerPrefs.SetInt("v", 3);
-        Click("ActivateTest", 2);
-        Assert.Equal(("bb1ContrCamera", 2), (VoodooSauce.GetPlayerCohort(), SceneManager.GetActiveScene().buildIndex));
+        Start(0, 3);
+        Run("click ABTestManager ActivateTest 0", "click ABTestManager ActivateTest 3", "frames 1");
+        Assert.Equal(0, SceneIndex);
+        Run("click ABTestManager ActivateTest 2", "frames 1");
+        Assert.Equal(("bb1ContrCamera", 2), (VoodooSauce.GetPlayerCohort(), SceneIndex));
     }
 
     [Fact]
     public void G1_ReleaseBuildRoutesByCohort()
     {
+        Start(0, 9, true);
+        Assert.Equal((2, 3), (PlayerPrefs.GetInt("v"), SceneIndex));
         VoodooSauce.SetPlayerCohort("bb1ContrCamera");
-        Scenes(false);
-        Assert.Equal((4, 3), (PlayerPrefs.GetInt("v"), SceneManager.GetActiveScene().buildIndex));
-        VoodooSauce.SetPlayerCohort(null);
-        Scenes(false);
-        Assert.Equal((2, 3), (PlayerPrefs.GetInt("v"), SceneManager.GetActiveScene().buildIndex));
+        Scenes.Register(true);
+        UnityEngine.SceneManagement.SceneManager.LoadNow(0);
+        Host.Frames(1);
+        Assert.Equal((4, 3), (PlayerPrefs.GetInt("v"), SceneIndex));
     }
 
     [Fact]
     public void G22_LocalizationReadsTheSystemLanguageColumn()
     {
-        var english = new GameObject("Localization").AddComponent<LocalizationManager>();
-        Assert.Equal(english, LocalizationManager.instance);
+        Start();
+        var english = LocalizationManager.instance;
         Assert.Equal("Level XXX", english.GetString("Level"));
         Assert.Equal("Best: 40", english.GetString("Best", "40"));
         Assert.Equal("CLEARED: 3/40", english.GetString("CLEARED", "3", "40"));
@@ -76,10 +56,23 @@ public class StartTests
         CultureInfo.CurrentCulture = new CultureInfo("ru-RU");
         try
         {
-            var russian = new GameObject("Localization").AddComponent<LocalizationManager>();
-            Assert.Equal("Уровень 7", russian.GetString("Level", "7"));
+            Start();
+            Assert.Equal("Уровень 7", LocalizationManager.instance.GetString("Level", "7"));
             Assert.Equal(8, PlayerPrefs.GetInt("currentLanguage"));
         }
         finally { CultureInfo.CurrentCulture = culture; }
+    }
+
+    [Fact]
+    public void G25_GenerationCopiesSourceIntoSpheresAndReplacesBombs()
+    {
+        Start(0);
+        Run("click Generator Generation", "frames 1");
+        var parent = Find("PARENT").transform;
+        Assert.Equal(4, parent.childCount);
+        Assert.Equal(("Sphere", 22, "Sphere"), (parent.GetChild(0).tag, parent.GetChild(0).gameObject.layer, parent.GetChild(0).GetComponent<MeshFilter>().sharedMesh.name));
+        Assert.NotNull(parent.GetChild(0).GetComponent<VH8_Sphere>());
+        Assert.Equal("GeneratedBomb(Clone)", parent.GetChild(3).name);
+        Assert.False(Active("Source"));
     }
 }
