@@ -13,7 +13,9 @@ public static class Scenes
         VoodooSauce.abTests = new[] { "Default", "bb1Controls", "bb1ContrCamera" };
         SceneManager.Register(0, "Start", () => Start(release));
         SceneManager.Register(1, "Game", Game);
+        SceneManager.Register(2, "BB2", BB2Game);
         SceneManager.Register(3, "Game", Game);
+        SceneManager.Register(4, "Maps", Maps);
     }
 
     static readonly Shader toon = new Shader { name = "Toon" };
@@ -96,7 +98,7 @@ public static class Scenes
     static Admins Common(out GameObject camera, out GameObject canvas)
     {
         var cameraParent = Obj("CameraParent", null, null, 0, 0, 10, -10);
-        camera = Obj("Main Camera", cameraParent, "MainCamera");
+        camera = Obj("MainCamera", cameraParent, "MainCamera");
         camera.transform.localEulerAngles = new Vector3(45, 0, 0);
         Add<Camera>(camera);
         Add<Animator>(camera);
@@ -149,11 +151,12 @@ public static class Scenes
     }
 
     /// <summary>Thirteen rooms, one for each value of the "scene2" key.</summary>
-    static RoomS Rooms()
+    static RoomS Rooms(bool map)
     {
         var rooms = Add<RoomS>(Obj("Rooms"));
         rooms.roomsIDs = Enumerable.Range(0, 13).ToArray();
         rooms.rooms = new RoomInfo[13];
+        Material current = Mat("TileCurrent"), next = Mat("TileNext"), passed = Mat("TilePassed");
         for (int i = 0; i < 13; i++)
         {
             var room = Add<RoomInfo>(Off(Obj("Room" + i, rooms.gameObject)));
@@ -167,6 +170,12 @@ public static class Scenes
             room.semishadowMaterialColor = room.semishadowMaterialColor2 = room.semishadowMaterialColor3 = new Color(0.2f, k, 0.2f);
             room.specularMaterialColor = room.specularMaterialColor2 = room.specularMaterialColor3 = new Color(0.2f, 0.2f, k);
             rooms.rooms[i] = room;
+            if (!map) continue;
+            room.mrCollider = Enumerable.Range(0, 9).Select(t => Body(Obj("Tile" + t, room.gameObject, null, 0, 0, 0, 3 * t), "Tile", Mat("Tile"))).ToArray();
+            room.currentLevel = current;
+            room.nextLevel = next;
+            room.passedLevel = passed;
+            room.animation = Obj("Marker", room.gameObject);
         }
         rooms.blocksMaterial = new[] { Mat("Blocks0"), Mat("Blocks1"), Mat("Blocks2") };
         return rooms;
@@ -255,24 +264,18 @@ public static class Scenes
         arrays.levelsBB1 = arrays.levelsBB2 = arrays.levelsBB3 = arrays.BigLevels = regular;
     }
 
-    // Scenes 1 and 3: the main game.
-    static void Game()
+    /// <summary>The board with its floors and layouts, and the GameController that switches them.</summary>
+    static GameObject Board(GameObject camera, RoomS rooms, out MeshRenderer floorRenderer, out MeshRenderer background)
     {
-        var admins = Common(out var camera, out var canvas);
-        var rooms = Rooms();
-        var explosion = Obj("Explosion");
-        Particles(explosion);
-        Engine.Asset(explosion);
-
         var board = Obj("Board");
         var layout1 = Obj("BB1Layout", board);
         Off(Obj("BB2Layout", board));
         var floor = Obj("Floor", board);
-        var floorRenderer = Body(floor, "Plane", Mat("Plane"));
+        floorRenderer = Body(floor, "Plane", Mat("Plane"));
         Add<Rigidbody>(floor).isKinematic = true;
         var plane2 = Obj("Plane2", board, null, 0, 0, 0, 40);
-        var plane2Renderer = Body(plane2, "Plane", Mat("Plane"));
-        var background = Body(Obj("Background", board, null, 0, 0, -5, 0), "Background", Mat("Background"));
+        rooms.mrPlane1 = Body(plane2, "Plane", Mat("Plane"));
+        background = Body(Obj("Background", board, null, 0, 0, -5, 0), "Background", Mat("Background"));
         Add<Collider>(Obj("RingIn", board, "ringIn", 0, 3, 0, 3));
         Add<Collider>(Obj("Ring", board, "ring", 0, 3, 0, 3));
 
@@ -288,101 +291,110 @@ public static class Scenes
         controller.goMesh2 = Body(Obj("GoMesh2", layout1), "Go", Mat("Go")).gameObject;
         controller.meshForGo = new Mesh { name = "GoCamera" };
         controller.bb2Plane = new Mesh { name = "PlaneBB2" };
+        rooms.mrPlane = floorRenderer;
+        return board;
+    }
 
-        var arrays = Add<AsyncArrays>(Obj("AsyncArrays"));
-        Levels(arrays, explosion);
+    static void Set(Component target, string field, object value) => target.GetType().GetField(field).SetValue(target, value);
+
+    /// <summary>The hole's parts and the game UI. The main game's scripts and their BB2 twins read
+    /// fields of the same names, so one builder serves both.</summary>
+    static void Play(GameObject hole, Component lb, Component magnet, Component container, Component panel, Component settings,
+        Admins admins, GameObject camera, GameObject canvas, RoomS rooms, GameObject partA, GameObject partB)
+    {
+        rooms.mrHole = Body(Obj("HoleRim", partA), "Hole", Mat("Hole"));
+        rooms.mrHoleTube = Body(Obj("HoleTube", partA), "Tube", Mat("Tube"));
+        rooms.mrHole1 = Body(Obj(partB.name + "Rim", partB), "Hole", Mat("Hole"));
+        rooms.mrHoleTube1 = Body(Obj(partB.name + "Tube", partB), "Tube", Mat("Tube"));
+        Set(lb, "polya", new[] { Body(Obj("Ring1", partA), "Ring", Mat("Ring")), Body(Obj("Ring2", partB), "Ring", Mat("Ring")) });
+        Add<Collider>(hole);
+        Add<Collider>(magnet.gameObject);
+        var magnetParticles = Obj("MagnetParticles", magnet.gameObject);
+        Particles(magnetParticles);
+        Particles(Obj("MagnetSparks", magnetParticles));
+        Set(magnet, "ps", magnetParticles);
+        Set(magnet, "fever", Off(Label("Fever", canvas, "FEVER!").gameObject));
+        Set(container, "LayerOnEnter", 9);
+        Set(container, "LayerOnExit", 8);
+        Add<Collider>(container.gameObject);
+
+        var swallow = Obj("SwallowParticles");
+        Particles(swallow);
+        Set(lb, "ps", Engine.Asset(swallow).GetComponent<ParticleSystem>());
+        Set(lb, "stolbPs", Particles(Obj("CoinParticles", hole)));
+        Set(lb, "endPs", rooms.ps = Particles(Obj("EndParticles")));
+        Set(lb, "sphere", Engine.Asset(Obj("BigSphere")));
+        Set(lb, "boomwave", Engine.Asset(Obj("BoomWave")));
+        Set(lb, "canvasAnimator", canvas.GetComponent<Animator>());
+        Set(lb, "camAnimator", camera.GetComponent<Animator>());
+        Set(lb, "camParPar", camera.transform.parent.gameObject);
+        Set(lb, "pointForPar", Obj("PointForPar"));
+        Set(lb, "plane1", rooms.mrPlane.transform);
+        Set(lb, "plane2", rooms.mrPlane1.transform);
+        Set(lb, "invRot", Obj("FloorTarget").transform);
+        Set(lb, "planeFloor", rooms.mrPlane.GetComponent<Rigidbody>());
+        Set(lb, "particles", Mat("Particles"));
+        Set(lb, "levelStart", Label("LevelStart", admins.startUI));
+        Set(lb, "scoreStart", Label("ScoreStart", admins.startUI));
+        Set(lb, "crystalsTxt", admins.crystalsTxt);
+        Set(lb, "numlevel", Label("NumLevel", admins.nextUI));
+        Set(lb, "scoreTxt", Label("ScoreTxt", admins.nextUI));
+        Set(lb, "bestScore", Label("BestScore", admins.nextUI));
+        foreach (var name in new[] { "LoseScore", "LoseBest", "LoseCleared" }) Set(lb, char.ToLower(name[0]) + name.Substring(1), Label(name, admins.loseUI));
+        Add<SubAdmins>(Obj("NextButton", admins.nextUI));
+
+        // The header's third child is the score text.
+        Set(panel, "levelCurrent", Label("LevelCurrent", panel.gameObject));
+        Set(panel, "levelNext", Label("LevelNext", panel.gameObject));
+        Set(lb, "currentScore", Label("Score", panel.gameObject, "0"));
+        Set(panel, "one", Img("World1", panel.gameObject));
+        Set(panel, "two", Img("World2", panel.gameObject));
+        Set(panel, "three", Img("World3", panel.gameObject));
+        var bar = Img("ProgressBar", panel.gameObject);
+        bar.fillAmount = 0;
+        Set(panel, "sl", bar);
+        Set(lb, "sl", bar);
+        foreach (var name in new[] { "currentMirok", "closedMirok", "open" }) Set(panel, name, Sprite(name));
+        Set(settings, "soundButton", Img("SoundButton", settings.gameObject));
+        Set(settings, "vibroButton", Img("VibroButton", settings.gameObject));
+        foreach (var name in new[] { "soundOn", "soundOff", "vibroOn", "vibroOff" }) Set(settings, name, Sprite(name));
+
+        var ads = Add<AdsManager>(Obj("AdsManager"));
+        ads.buttonNoADS = new System.Collections.Generic.List<GameObject> { Obj("BUYNOADS", admins.menu), Obj("NoAdsButton", admins.menu) };
+        Add<NoadOffer>(ads.buttonNoADS[0]);
+        Add<PerfectManager>(Obj("PerfectManager")).perfect = Off(Label("Perfect", canvas, "Perfect!").gameObject);
+        Add<Animation>(Obj("BonusLevel", canvas, "bonusLevel"));
+    }
+
+    // Scenes 1 and 3: the main game.
+    static void Game()
+    {
+        var admins = Common(out var camera, out var canvas);
+        var rooms = Rooms(false);
+        var explosion = Engine.Asset(Particles(Obj("Explosion")).gameObject);
+        Board(camera, rooms, out var floorRenderer, out var background);
+        Levels(Add<AsyncArrays>(Obj("AsyncArrays")), explosion);
 
         // The editor starts before LevelBased, so the crystals it sets are the ones the level shows.
         var editor = Add<EditorForMarketing>(Obj("MarketingEditor", canvas));
         var hole = Obj("Hole");
         var lb = Add<LevelBased>(hole);
-        Add<Collider>(hole);
         var control = Add<Control>(hole);
         control.rb = Add<Rigidbody>(hole);
         control.rb.isKinematic = true;
         control.invGO = Obj("HoleTarget").transform;
         control.borderX = Obj("BorderX", null, null, 0, 4, 0, 0).transform;
         control.borderZ = Obj("BorderZ", null, null, 0, 0, 0, 6).transform;
-        var apart = Obj("HoleApart", hole);
-        var closed = Off(Obj("HoleClosed", hole));
-        admins.holeApart = apart;
-        admins.holeClosed = closed;
-        rooms.mrHole = Body(Obj("HoleRim", apart), "Hole", Mat("Hole"));
-        rooms.mrHoleTube = Body(Obj("HoleTube", apart), "Tube", Mat("Tube"));
-        rooms.mrHole1 = Body(Obj("ClosedRim", closed), "Hole", Mat("Hole"));
-        rooms.mrHoleTube1 = Body(Obj("ClosedTube", closed), "Tube", Mat("Tube"));
-        rooms.mrPlane = floorRenderer;
-        rooms.mrPlane1 = plane2Renderer;
-        lb.polya = new[] { Body(Obj("Ring1", apart), "Ring", Mat("Ring")), Body(Obj("Ring2", closed), "Ring", Mat("Ring")) };
-
-        var magnet = Obj("Magnet", hole);
-        var magnite = Add<Magnite>(magnet);
-        Add<Collider>(magnet);
-        magnite.ps = Obj("MagnetParticles", magnet);
-        Particles(magnite.ps);
-        Particles(Obj("MagnetSparks", magnite.ps));
-        magnite.fever = Off(Label("Fever", canvas, "FEVER!").gameObject);
-
-        var container = Obj("Container", hole, null, 0, 0, -1, 0);
-        var objectsCtrl = Add<ObjectsCtrl>(container);
-        objectsCtrl.LayerOnEnter = 9;
-        objectsCtrl.LayerOnExit = 8;
-        Add<Collider>(container);
+        var apart = admins.holeApart = Obj("HoleApart", hole);
+        var closed = admins.holeClosed = Off(Obj("HoleClosed", hole));
+        Play(hole, lb, Add<Magnite>(Obj("Magnet", hole)), Add<ObjectsCtrl>(Obj("Container", hole, null, 0, 0, -1, 0)),
+            Add<PanelUI>(Obj("PanelUI", canvas)), Add<Parameters>(Obj("Settings", admins.menu)), admins, camera, canvas, rooms, apart, closed);
         Add<CollForBomb>(Obj("BombCatcher", closed));
         Add<DeathOnExit>(Obj("ClosedBounds", closed)).bottomPoint = Obj("BottomPoint", closed, null, 0, 0, -2, 0).transform;
-
-        var ps = Obj("SwallowParticles");
-        Particles(ps);
-        lb.ps = Engine.Asset(ps).GetComponent<ParticleSystem>();
         var little = Obj("SwallowParticlesLittle");
         Particles(little);
         lb.pslittle = Engine.Asset(little).GetComponent<ParticleSystem>();
-        lb.stolbPs = Particles(Obj("CoinParticles", hole));
-        lb.endPs = Particles(Obj("EndParticles"));
-        rooms.ps = lb.endPs;
         lb.endKonfeti = Particles(Obj("Confetti"));
-        lb.sphere = Engine.Asset(Obj("BigSphere"));
-        lb.boomwave = Engine.Asset(Obj("BoomWave"));
-        lb.canvasAnimator = canvas.GetComponent<Animator>();
-        lb.camAnimator = camera.GetComponent<Animator>();
-        lb.camParPar = camera.transform.parent.gameObject;
-        lb.pointForPar = Obj("PointForPar");
-        lb.plane1 = floor.transform;
-        lb.plane2 = plane2.transform;
-        lb.invRot = Obj("FloorTarget").transform;
-        lb.planeFloor = floor.GetComponent<Rigidbody>();
-        lb.particles = Mat("Particles");
-        lb.levelStart = Label("LevelStart", admins.startUI);
-        lb.scoreStart = Label("ScoreStart", admins.startUI);
-        lb.crystalsTxt = admins.crystalsTxt;
-        lb.numlevel = Label("NumLevel", admins.nextUI);
-        lb.scoreTxt = Label("ScoreTxt", admins.nextUI);
-        lb.bestScore = Label("BestScore", admins.nextUI);
-        lb.loseScore = Label("LoseScore", admins.loseUI);
-        lb.loseBest = Label("LoseBest", admins.loseUI);
-        lb.loseCleared = Label("LoseCleared", admins.loseUI);
-        Add<SubAdmins>(Obj("NextButton", admins.nextUI));
-
-        var panel = Add<PanelUI>(Obj("PanelUI", canvas));
-        panel.levelCurrent = Label("LevelCurrent", panel.gameObject);
-        panel.levelNext = Label("LevelNext", panel.gameObject);
-        lb.currentScore = panel.currentScore = Label("Score", panel.gameObject, "0");
-        panel.one = Img("World1", panel.gameObject);
-        panel.two = Img("World2", panel.gameObject);
-        panel.three = Img("World3", panel.gameObject);
-        panel.sl = lb.sl = Img("ProgressBar", panel.gameObject);
-        panel.sl.fillAmount = 0;
-        panel.currentMirok = Sprite("WorldCurrent");
-        panel.closedMirok = Sprite("WorldClosed");
-        panel.open = Sprite("WorldOpen");
-
-        var settings = Add<Parameters>(Obj("Settings", admins.menu));
-        settings.soundButton = Img("SoundButton", settings.gameObject);
-        settings.vibroButton = Img("VibroButton", settings.gameObject);
-        settings.soundOn = Sprite("SoundOn");
-        settings.soundOff = Sprite("SoundOff");
-        settings.vibroOn = Sprite("VibroOn");
-        settings.vibroOff = Sprite("VibroOff");
 
         var revive = Add<Rewive>(Obj("Revive"));
         Add<Animation>(revive.gameObject);
@@ -390,17 +402,9 @@ public static class Scenes
         revive.buyRevive = Obj("BuyRevive", revive.rewiveWindow);
         revive.useRevive = Obj("UseRevive", revive.rewiveWindow);
         revive.txt = Label("ReviveCount", revive.useRevive);
-
-        var ads = Add<AdsManager>(Obj("AdsManager"));
-        var noAds = Obj("BUYNOADS", admins.menu);
-        Add<NoadOffer>(noAds);
-        ads.buttonNoADS = new System.Collections.Generic.List<GameObject> { noAds };
         Add<SkinsOffer>(Obj("SkinsOffer", admins.menu)).gameObject.AddComponent<Image>();
-        Add<PerfectManager>(Obj("PerfectManager")).perfect = Off(Label("Perfect", canvas, "Perfect!").gameObject);
         Add<LocalizationManager>(Obj("LocalizationManager"));
         Add<FPSMeter>(Obj("FPSMeter"));
-        var bonus = Obj("BonusLevel", canvas, "bonusLevel");
-        Add<Animation>(bonus);
 
         editor.camera = camera.GetComponent<Camera>();
         editor.cam = camera.transform;
@@ -417,5 +421,43 @@ public static class Scenes
         editor.plane = floorRenderer;
         editor.pipe = rooms.mrHoleTube;
         editor.bg = background;
+    }
+
+    // Scene 2: the BB2 namespace game, with levels as prefab references.
+    static void BB2Game()
+    {
+        var admins = Common(out var camera, out var canvas);
+        var rooms = Rooms(false);
+        var explosion = Engine.Asset(Particles(Obj("Explosion")).gameObject);
+        Board(camera, rooms, out _, out _);
+        var hole = Obj("Hole");
+        var lb = Add<BB2.LevelBased>(hole);
+        lb.standardHole = Obj("StandardHole", hole);
+        lb.unitaz = Obj("Unitaz", hole);
+        Play(hole, lb, Add<BB2.Magnite>(Obj("Magnet", hole)), Add<BB2.ObjectsCtrl>(Obj("Container", hole, null, 0, 0, -1, 0)),
+            Add<BB2.PanelUI>(Obj("PanelUI", canvas)), Add<BB2.Parameters>(Obj("Settings", admins.menu)), admins, camera, canvas, rooms, lb.standardHole, lb.unitaz);
+        lb.studyLevels = new[] { "Plain", "Bomb", "Bonus" }.Select(kind => Level(kind, explosion)).ToArray();
+        lb.levelPrefabs = new[] { "Plain", "Bomb", "Bonus", "Rotate", "Move", "Detonator" }.Select(kind => Level(kind, explosion)).ToArray();
+        lb.levelPrefabs[4].GetComponent<LevelInfo>().hole = Hole.unitaz;
+
+        var shop = Add<BB2.ShopSystem>(Obj("BB2Shop"));
+        shop.buy = Objs("BB2Buy", canvas, 3);
+        shop.select = Objs("BB2Select", canvas, 3).Select(Off).ToArray();
+        shop.selected = Objs("BB2Selected", canvas, 3).Select(Off).ToArray();
+        shop.skins = Enumerable.Range(0, 3).Select(i => Engine.Asset(Obj("BB2Skin" + i))).ToArray();
+        shop.crystalsTxt = admins.crystalsTxt;
+        shop.parent = Obj("BB2SkinSpot").transform;
+        Add<BB2.FPSMeter>(Obj("FPSMeter"));
+    }
+
+    // Scene 4: the map of the current room's nine levels.
+    static void Maps()
+    {
+        Common(out var camera, out _);
+        Rooms(true);
+        var labels = Add<LevelsText>(Obj("LevelsText"));
+        labels.tm = Enumerable.Range(0, 9).Select(i => Add<TMPro.TextMeshPro>(Obj("Label" + i, labels.gameObject))).ToArray();
+        camera.transform.position = new Vector3(0, 10, -20);
+        Add<CameraMoover>(Obj("CameraMoover")).cam = camera.transform;
     }
 }

@@ -42,7 +42,7 @@ public class RoomInfo : MonoBehaviour
     }
     void Start()
     {
-        // On the map, tiles from index up are marked as next, tiles down to 1 as passed, then the
+        // On the map, tiles from index up are marked as next, tiles down to 0 as passed, then the
         // current one is set last so it wins.
         if (SceneManager.GetActiveScene().name == "Maps")
         {
@@ -52,9 +52,7 @@ public class RoomInfo : MonoBehaviour
             {
                 mrCollider[i].material = nextLevel;
             }
-            // Stops above 0, so tile 0 keeps the next-level material until it is the current tile
-            // itself.
-            for (int i = index; i > 0; i--)
+            for (int i = index; i >= 0; i--)
             {
                 mrCollider[i].material = passedLevel;
             }

@@ -21,8 +21,8 @@ public class GameTests
         Assert.Equal((61f, new Vector3(8, 0, 0)), (Camera.main.fieldOfView, Find("CameraParent").transform.localEulerAngles));
         Assert.Equal("GoCamera", Get<MeshFilter>("GoMesh2").sharedMesh.name);
         Start(3, 1);
-        Assert.Equal((Vers.bb2, false, true, false, false), (GameController.gameController.version, Active("BB1Layout"), Active("BB2Layout"), RenderSettings.fog, Get<Animator>("Main Camera").enabled));
-        Assert.Equal(new Vector3(0, 15.7f, -13.29f), Find("Main Camera").transform.position);
+        Assert.Equal((Vers.bb2, false, true, false, false), (GameController.gameController.version, Active("BB1Layout"), Active("BB2Layout"), RenderSettings.fog, Get<Animator>("MainCamera").enabled));
+        Assert.Equal(new Vector3(0, 15.7f, -13.29f), Find("MainCamera").transform.position);
     }
 
     [Fact]
@@ -173,7 +173,7 @@ public class GameTests
         Run("frames 61");
         Assert.Equal((true, "Level 1", "Best: 30"), (Active("NextUI"), Text("NumLevel"), Text("BestScore")));
         Run("click Hole StartAnim");
-        Assert.Equal(("play", false), (Get<Animator>("Main Camera").lastTrigger, Active("NextUI")));
+        Assert.Equal(("play", false), (Get<Animator>("MainCamera").lastTrigger, Active("NextUI")));
         Run("click NextButton Reload", "frames 2");
         Assert.Equal((2, 2, 1, 30f), (PlayerPrefs.GetInt("fakelevel"), PlayerPrefs.GetInt("fakeLevel2"), PlayerPrefs.GetInt("level"), PlayerPrefs.GetFloat("score")));
         Assert.Contains("event Level Passed {Level: 1}", Log.ToString());
@@ -206,10 +206,10 @@ public class GameTests
         VoodooSauce.rewardedVideoAvailable = false;
         PlayerPrefs.SetFloat("score", 20);
         Run("exit Hole Cube1", "enter Hole Bomb", "frames 1");
-        Assert.NotEqual(new Vector3(0, 10, -10), Find("Main Camera").transform.position);
+        Assert.NotEqual(new Vector3(0, 10, -10), Find("MainCamera").transform.position);
         Run("frames 70");
         Assert.Equal((true, "CLEANED: 33.33%", "Best: 10", "10"), (Active("LoseUI"), Text("LoseCleared"), Text("LoseBest"), Text("LoseScore")));
-        Assert.Equal((0f, "menu", new Vector3(0, 10, -10)), (PlayerPrefs.GetFloat("score"), Get<Animator>("Canvas").lastTrigger, Find("Main Camera").transform.position));
+        Assert.Equal((0f, "menu", new Vector3(0, 10, -10)), (PlayerPrefs.GetFloat("score"), Get<Animator>("Canvas").lastTrigger, Find("MainCamera").transform.position));
     }
 
     [Fact]
@@ -335,7 +335,7 @@ public class GameTests
     public void G15_HeaderShowsLevelsWorldsAndProgress()
     {
         Start(3, 2, false, ("level", 3), ("fakeLevel2", 4), ("fakelevel", 4), ("world", 1));
-        Assert.Equal(("4", "5", "WorldOpen", "WorldCurrent"), (Text("LevelCurrent"), Text("LevelNext"), Get<Image>("World1").sprite.name, Get<Image>("World2").sprite.name));
+        Assert.Equal(("4", "5", "open", "currentMirok"), (Text("LevelCurrent"), Text("LevelNext"), Get<Image>("World1").sprite.name, Get<Image>("World2").sprite.name));
         Run("exit Hole Cube1", "frames 120");
         Assert.InRange(Get<Image>("ProgressBar").fillAmount, 0.3f, 0.34f);
     }
@@ -345,7 +345,7 @@ public class GameTests
     {
         Start();
         Run("click Settings SoundChange", "click Settings VibroChange");
-        Assert.Equal(("SoundOff", "VibroOff", 0, true), (Get<Image>("SoundButton").sprite.name, Get<Image>("VibroButton").sprite.name, PlayerPrefs.GetInt("vibro"), Admins.ads.vibro));
+        Assert.Equal(("soundOff", "vibroOff", 0, true), (Get<Image>("SoundButton").sprite.name, Get<Image>("VibroButton").sprite.name, PlayerPrefs.GetInt("vibro"), Admins.ads.vibro));
         Run("key R", "frames 1", "exit Hole Cube1");
         Assert.Equal((false, false), (Admins.ads.sound, Admins.ads.vibro));
         Assert.DoesNotContain("TapticManager", Log.ToString());
@@ -423,14 +423,14 @@ public class GameTests
         Get<Slider>("CamSlider1").value = 2;
         Get<Slider>("HoleSlider").value = 0.5f;
         Run("frames 1");
-        Assert.Equal((12f, 1.5f), (Find("Main Camera").transform.position.y, Find("Hole").transform.localScale.x));
+        Assert.Equal((12f, 1.5f), (Find("MainCamera").transform.position.y, Find("Hole").transform.localScale.x));
         Run("click MarketingEditor Bar 3", "click MarketingEditor OpenPicker 12");
         Assert.Equal((true, true, "Toon"), (Active("Picker"), Active("EditorBar3"), Get<MeshRenderer>("Floor").material.name));
         Get<ColorPicker>("Picker").CurrentColor = new Color(0.1f, 0.2f, 0.3f);
         Run("frames 1");
         Assert.Equal(new Color(0.1f, 0.2f, 0.3f), RenderSettings.fogColor);
         Run("click MarketingEditor CameraDefault", "click MarketingEditor OffSettings", "frames 1");
-        Assert.Equal((10f, false, false), (Find("Main Camera").transform.position.y, Active("Picker"), Admins.ads.lose));
+        Assert.Equal((10f, false, false), (Find("MainCamera").transform.position.y, Active("Picker"), Admins.ads.lose));
         Run("click MarketingEditor NextRoom", "frames 1", "click MarketingEditor NextLevel", "frames 1");
         Assert.Equal((1, 1), (PlayerPrefs.GetInt("scene2"), PlayerPrefs.GetInt("level")));
         Run("click MarketingEditor PrevRoom", "frames 1", "click MarketingEditor PrevLevel", "frames 1");

@@ -113,7 +113,7 @@ namespace BB2
         private void Start() {
             // Distance between the two planes, measured once at start.
             z = Vector3.Distance(plane1.position, plane2.position);
-            studyCount = studyLevels.Length;
+            global::LevelBased.studyCount = studyCount = studyLevels.Length;
             if (!PlayerPrefs.HasKey("crystals")) {
                 PlayerPrefs.SetInt("crystals", 0);
             }
@@ -126,9 +126,9 @@ namespace BB2
             // The score text pops to 1.4 times its size on each point, and Update eases it back.
             x2Size = normalSize * 1.4f;
             levelStart.text = "Level " + PlayerPrefs.GetInt("fakelevel");
-            level = PlayerPrefs.GetInt("level");
+            global::LevelBased.level = level = PlayerPrefs.GetInt("level");
             // Highest valid index into levelPrefabs, not the count.
-            levels = levelPrefabs.Length - 1;
+            global::LevelBased.levels = levels = levelPrefabs.Length - 1;
             
             // The hole type is read from the prefab before instantiation, so the matching hole
             // object is active when the level appears.
