@@ -46,7 +46,7 @@ public static class Host
             case "press": Input.SetMouseButton(true); break;
             case "release": Input.SetMouseButton(false); break;
             case "key": Input.PressKey(Enum.Parse<KeyCode>(w[1], true)); Engine.Frame(); break;
-            case "click": Click(Find(w[1]), w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null); break;
+            case "click": Click(Find(w[1]), w[2], w.Skip(3).ToArray()); break;
             case "enter": Engine.Contact("OnTriggerEnter", Find(w[1]), Find(w[2])); break;
             case "stay": Engine.Contact("OnTriggerStay", Find(w[1]), Find(w[2])); break;
             case "exit": Engine.Contact("OnTriggerExit", Find(w[1]), Find(w[2])); break;
@@ -58,20 +58,20 @@ public static class Host
         }
     }
 
-    /// <summary>What a UI button wired to that public method does.</summary>
-    public static void Click(GameObject target, string method, string arg)
+    /// <summary>What a UI button wired to that public method does; a value it returns is printed.</summary>
+    public static void Click(GameObject target, string method, params string[] args)
     {
         foreach (var component in target.GetComponents<Component>())
         {
             var m = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
             if (m == null) continue;
-            var p = m.GetParameters();
-            object[] args = p.Length == 0 ? new object[0] : new[] { p[0].ParameterType == typeof(string) ? arg : Convert.ChangeType(arg, p[0].ParameterType, CultureInfo.InvariantCulture) };
-            Engine.Send(component, method, args);
+            var values = m.GetParameters().Select((p, i) => p.ParameterType == typeof(string) ? args[i] : Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+            var result = Engine.Send(component, method, values);
+            if (m.ReturnType != typeof(void)) Console.WriteLine("= " + result);
             return;
         }
-        Console.WriteLine("? " + target.name + " has no public " + method);
+        Console.WriteLine("? " + target.name + " has no public " + method + " with " + args.Length + " argument(s)");
     }
 
     public static void Show(GameObject root)

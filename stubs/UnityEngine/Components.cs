@@ -37,10 +37,7 @@ namespace UnityEngine
         public void MoveRotation(Quaternion rotation) => transform.rotation = rotation;
     }
 
-    public class Collider : Component
-    {
-        public bool isTrigger { get; set; }
-    }
+    public class Collider : Component { }
 
     public class Collision
     {
@@ -83,7 +80,6 @@ namespace UnityEngine
 
         public Color GetColor(string property) => colors.TryGetValue(property, out var c) ? c : default;
         public void SetColor(string property, Color color) => colors[property] = color;
-        public float GetFloat(string property) => floats.TryGetValue(property, out var f) ? f : 0;
         public void SetFloat(string property, float value) => floats[property] = value;
     }
 

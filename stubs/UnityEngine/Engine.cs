@@ -16,7 +16,7 @@ namespace UnityEngine
         internal static List<Coroutine> coroutines = new List<Coroutine>();
         internal static int frame;
         static int holdAwake;
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
         /// <summary>Every object of the active scene, active or not, in creation order.</summary>
         public static IReadOnlyList<GameObject> SceneObjects => objects;
@@ -73,18 +73,19 @@ namespace UnityEngine
 
         /// <summary>Calls a message method (public or private) on a script, as Unity does, and
         /// logs what it throws instead of passing it on.</summary>
-        public static void Send(Component target, string message, params object[] args)
+        public static object Send(Component target, string message, params object[] args)
         {
             var type = target.GetType();
-            if (!methods.TryGetValue((type, message), out var method))
+            if (!methods.TryGetValue((type, message, args.Length), out var method))
             {
                 method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                     .FirstOrDefault(m => m.Name == message && m.GetParameters().Length == args.Length);
-                methods[(type, message)] = method;
+                methods[(type, message, args.Length)] = method;
             }
-            if (method == null) return;
-            try { method.Invoke(target, args); }
+            if (method == null) return null;
+            try { return method.Invoke(target, args); }
             catch (TargetInvocationException e) { LogException(e.InnerException); }
+            return null;
         }
 
         public static void LogException(Exception e)

@@ -125,7 +125,7 @@ namespace UnityEngine
 
             /// <summary>The host's build list: index, scene name and the code that builds it.</summary>
             public static void Register(int index, string name, Action build) => buildList[index] = (name, build);
-            public static int IndexOf(string name) => buildList.FirstOrDefault(s => s.Value.name == name).Key;
+            public static int IndexOf(string name) => buildList.Where(s => s.Value.name == name).Select(s => s.Key).DefaultIfEmpty(-1).First();
 
             public static Scene GetActiveScene() => active;
 
