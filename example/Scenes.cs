@@ -65,6 +65,13 @@ public static class Scenes
         return Add<ParticleSystem>(go);
     }
 
+    static ParticleSystem ParticlePrefab(string name)
+    {
+        var particles = Particles(Obj(name));
+        Engine.Asset(particles.gameObject);
+        return particles;
+    }
+
     // Scene 0: the variant picker and the level generator tool.
     static void Start(bool release)
     {
@@ -318,9 +325,7 @@ public static class Scenes
         Set(container, "LayerOnExit", 8);
         Add<Collider>(container.gameObject);
 
-        var swallow = Obj("SwallowParticles");
-        Particles(swallow);
-        Set(lb, "ps", Engine.Asset(swallow).GetComponent<ParticleSystem>());
+        Set(lb, "ps", ParticlePrefab("SwallowParticles"));
         Set(lb, "stolbPs", Particles(Obj("CoinParticles", hole)));
         Set(lb, "endPs", rooms.ps = Particles(Obj("EndParticles")));
         Set(lb, "sphere", Engine.Asset(Obj("BigSphere")));
@@ -371,7 +376,7 @@ public static class Scenes
     {
         var admins = Common(out var camera, out var canvas);
         var rooms = Rooms(false);
-        var explosion = Engine.Asset(Particles(Obj("Explosion")).gameObject);
+        var explosion = ParticlePrefab("Explosion").gameObject;
         Board(camera, rooms, out var floorRenderer, out var background);
         Levels(Add<AsyncArrays>(Obj("AsyncArrays")), explosion);
 
@@ -391,9 +396,7 @@ public static class Scenes
             Add<PanelUI>(Obj("PanelUI", canvas)), Add<Parameters>(Obj("Settings", admins.menu)), admins, camera, canvas, rooms, apart, closed);
         Add<CollForBomb>(Obj("BombCatcher", closed));
         Add<DeathOnExit>(Obj("ClosedBounds", closed)).bottomPoint = Obj("BottomPoint", closed, null, 0, 0, -2, 0).transform;
-        var little = Obj("SwallowParticlesLittle");
-        Particles(little);
-        lb.pslittle = Engine.Asset(little).GetComponent<ParticleSystem>();
+        lb.pslittle = ParticlePrefab("SwallowParticlesLittle");
         lb.endKonfeti = Particles(Obj("Confetti"));
 
         var revive = Add<Rewive>(Obj("Revive"));
@@ -428,7 +431,7 @@ public static class Scenes
     {
         var admins = Common(out var camera, out var canvas);
         var rooms = Rooms(false);
-        var explosion = Engine.Asset(Particles(Obj("Explosion")).gameObject);
+        var explosion = ParticlePrefab("Explosion").gameObject;
         Board(camera, rooms, out _, out _);
         var hole = Obj("Hole");
         var lb = Add<BB2.LevelBased>(hole);

@@ -24,7 +24,7 @@ namespace UnityEngine
         /// <summary>Takes an object and its children out of the scene: a prefab or other asset.</summary>
         public static GameObject Asset(GameObject go)
         {
-            foreach (var t in go.GetComponentsInChildrenAll())
+            foreach (var t in go.SelfAndDescendants())
             {
                 t.gameObject.inScene = false;
                 objects.Remove(t.gameObject);
@@ -32,11 +32,11 @@ namespace UnityEngine
             return go;
         }
 
-        static IEnumerable<Transform> GetComponentsInChildrenAll(this GameObject go)
+        static IEnumerable<Transform> SelfAndDescendants(this GameObject go)
         {
             yield return go.transform;
             foreach (var child in go.transform.children.ToList())
-                foreach (var t in child.gameObject.GetComponentsInChildrenAll()) yield return t;
+                foreach (var t in child.gameObject.SelfAndDescendants()) yield return t;
         }
 
         internal static void Register(GameObject go)
@@ -61,13 +61,13 @@ namespace UnityEngine
 
         internal static void Activated(GameObject go)
         {
-            foreach (var t in go.GetComponentsInChildrenAll().ToList())
+            foreach (var t in go.SelfAndDescendants().ToList())
                 foreach (var c in t.gameObject.components.ToList()) Awaken(c);
         }
 
         internal static void StopCoroutinesIn(GameObject go)
         {
-            var inside = go.GetComponentsInChildrenAll().Select(t => t.gameObject).ToHashSet();
+            var inside = go.SelfAndDescendants().Select(t => t.gameObject).ToHashSet();
             coroutines.RemoveAll(c => inside.Contains(c.owner.gameObject));
         }
 
@@ -239,20 +239,25 @@ namespace UnityEngine
             }
             var go = (GameObject)o;
             go.transform.SetParent(null, false);
-            foreach (var t in go.GetComponentsInChildrenAll().ToList())
+            foreach (var t in go.SelfAndDescendants().ToList())
             {
-                t.gameObject.destroyed = true;
-                foreach (var part in t.gameObject.components) part.destroyed = true;
+                MarkDestroyed(t.gameObject);
                 objects.Remove(t.gameObject);
             }
             coroutines.RemoveAll(r => r.owner.destroyed);
+        }
+
+        static void MarkDestroyed(GameObject go)
+        {
+            go.destroyed = true;
+            foreach (var c in go.components) c.destroyed = true;
         }
 
         /// <summary>Replaces the scene: every object goes, the builder makes the new one, then
         /// Awake runs on what is active.</summary>
         internal static void Load(Action builder)
         {
-            foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
+            foreach (var go in objects) MarkDestroyed(go);
             objects.Clear();
             coroutines.Clear();
             destroyQueue.Clear();
