@@ -109,7 +109,7 @@ public class ABTestManager : MonoBehaviour
         VoodooSauce.SetPlayerCohort(cohort.ToString());
 
         if (PlayerPrefs.GetInt("v") == 0)
-            SceneManager.LoadScene(1);
+            SceneManager.LoadScene(3);
         else if (PlayerPrefs.GetInt("v") == 1)
             SceneManager.LoadScene(1);
         else

@@ -59,6 +59,11 @@ public class EditorForMarketing : MonoBehaviour
         pipeMat = new Material(pipe.material.shader);
         bgMat = new Material(bg.material.shader);
         startSize = hole.transform.localScale.x;
+        // One listener, added once, copies each picked colour onto the chosen swatch.
+        colorPicker.onValueChanged.AddListener((Color color) =>
+        {
+            blocks[pickID].color = color;
+        });
     }
 
     public void OpenColorist()
@@ -134,12 +139,6 @@ public class EditorForMarketing : MonoBehaviour
 
         hole.transform.localScale = new Vector3(startSize+holeSlider.value, startSize + holeSlider.value, startSize + holeSlider.value);
         holeText.text = holeSlider.value.ToString();
-        // Adds another listener every frame, so the swatch update runs once per frame lived so far
-        // on each pick.
-        colorPicker.onValueChanged.AddListener((Color color) =>
-        {
-            blocks[pickID].color = color;
-        });
 
         if (paint)
         {

@@ -126,9 +126,9 @@ public class LevelBased : MonoBehaviour
         {
             levels = AsyncArrays.async.levelsBB1.Length - 1;
             studyCount = AsyncArrays.async.learnLevelsBB1.Length;
-            // "fakeLevel2" is read here, a different key from "fakelevel"; while it minus 1 is
-            // below the tutorial count, the tutorial array is indexed by level.
-            if ((PlayerPrefs.GetInt("fakeLevel2") - 1) < studyCount)
+            // "fakeLevel2" is read here, a different key from "fakelevel"; while it minus 1 and level
+            // are below the tutorial count, the tutorial array is indexed by level.
+            if ((PlayerPrefs.GetInt("fakeLevel2") - 1) < studyCount && level < studyCount)
             {
                 tempLevel = Instantiate(Resources.Load("LevelPrefabs/LevelsBB1/learnLevel/" + AsyncArrays.async.learnLevelsBB1[level]) as GameObject);
             }
@@ -142,7 +142,7 @@ public class LevelBased : MonoBehaviour
             ps = pslittle;
             levels = AsyncArrays.async.levelsBB2.Length - 1;
             studyCount = AsyncArrays.async.learnLevelsBB2.Length;
-            if ((PlayerPrefs.GetInt("fakeLevel2") - 1) < studyCount)
+            if ((PlayerPrefs.GetInt("fakeLevel2") - 1) < studyCount && level < studyCount)
             {
                 tempLevel = Instantiate(Resources.Load("LevelPrefabs/LevelsLabirinth/" + AsyncArrays.async.learnLevelsBB2[level]) as GameObject);
             }
@@ -155,7 +155,7 @@ public class LevelBased : MonoBehaviour
         {
             studyCount = AsyncArrays.async.learnLevelsBB3.Length;
             levels = AsyncArrays.async.levelsBB3.Length-1;
-            if ((PlayerPrefs.GetInt("fakeLevel2") - 1) < studyCount)
+            if ((PlayerPrefs.GetInt("fakeLevel2") - 1) < studyCount && level < studyCount)
             {
                 tempLevel = Instantiate(Resources.Load("LevelPrefabs/LevelsBB2/learnLevel/" + AsyncArrays.async.learnLevelsBB3[level]) as GameObject);
             }
@@ -405,10 +405,11 @@ public class LevelBased : MonoBehaviour
             }
             loseBest.text = "Best: " + PlayerPrefs.GetFloat("bestScore");
             loseScore.text = score.ToString();
-            // Percentage of cubes cleared, for example 30 of 40 gives "75"; the "#.##" format
-            // prints an empty string at 0.
-            loseCleared.text = "CLEANED: " + ((currentBlock / maxBlock) * 100).ToString("#.##") + "%";
-            // Saved score resets to 0 on loss, so the total carried between levels is lost.
+            // Percentage of cubes cleared, for example 30 of 40 gives "75", and none gives "0".
+            loseCleared.text = "CLEANED: " + ((currentBlock / maxBlock) * 100).ToString("0.##") + "%";
+            // Saved score resets to 0 on loss, so the total carried between levels is lost; a
+            // level already won keeps it.
+            if (!Admins.ads.win)
             PlayerPrefs.SetFloat("score", 0);
             if (!Admins.ads.nextUI.activeSelf && !Admins.ads.loseUI.activeSelf&&!Admins.ads.win)
             {
@@ -483,9 +484,9 @@ public class LevelBased : MonoBehaviour
                     {
                         levels = AsyncArrays.async.levelsBB1.Length - 1;
                         studyCount = AsyncArrays.async.learnLevelsBB1.Length;
-                        if ((PlayerPrefs.GetInt("fakeLevel2") - 1) < studyCount)
+                        if ((PlayerPrefs.GetInt("fakeLevel2") - 1) < studyCount && level + 1 < studyCount)
                         {
-                            // Preloads level + 1; at the last array index this reads past the end.
+                            // Preloads level + 1 while that is still a tutorial index.
                             tempLevel = Instantiate(Resources.Load("LevelPrefabs/LevelsBB1/learnLevel/" + AsyncArrays.async.learnLevelsBB1[level + 1]) as GameObject);
                         }
                         else if (level < levels)
@@ -497,7 +498,7 @@ public class LevelBased : MonoBehaviour
                     {
                         studyCount = AsyncArrays.async.learnLevelsBB3.Length;
                         levels = AsyncArrays.async.levelsBB3.Length-1;
-                        if ((PlayerPrefs.GetInt("fakeLevel2") - 1) < studyCount)
+                        if ((PlayerPrefs.GetInt("fakeLevel2") - 1) < studyCount && level + 1 < studyCount)
                         {
                             tempLevel = Instantiate(Resources.Load("LevelPrefabs/LevelsBB2/learnLevel/" + AsyncArrays.async.learnLevelsBB3[level + 1]) as GameObject);
                         }
@@ -512,7 +513,9 @@ public class LevelBased : MonoBehaviour
                         levels = AsyncArrays.async.BigLevels.Length-1;
                         if ((PlayerPrefs.GetInt("fakeLevel2") - 1) < studyCount)
                         {
-                            tempLevel = Instantiate(Resources.Load("LevelPrefabs/LevelsBB2/" + AsyncArrays.async.BigLevels[level + 1]) as GameObject);
+                            // After the last big level RestartNext wraps level to 0, so the first is
+                            // preloaded.
+                            tempLevel = Instantiate(Resources.Load("LevelPrefabs/LevelsBB2/" + AsyncArrays.async.BigLevels[(level + 1) % AsyncArrays.async.BigLevels.Length]) as GameObject);
                         }
                         else if (level < levels)
                         {

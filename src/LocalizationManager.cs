@@ -117,6 +117,9 @@ public class LocalizationManager : MonoBehaviour
         for (int i = 0; i < rows.Length; i++)
         {
             string[] splited = SplitCsvLine(rows[i]);
+            // An empty row, such as the one after a final newline, has no fields.
+            if (splited.Length == 0)
+                continue;
             localization.Add(splited[0], splited[currentLanguage + 1]);
         }
 

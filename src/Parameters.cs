@@ -21,8 +21,7 @@ public class Parameters : MonoBehaviour
                 if (!PlayerPrefs.HasKey("vibro"))
                         PlayerPrefs.SetInt("vibro", 1);
 
-                // Admins.ads flags are synced only here, so SoundChange and VibroChange do not
-                // update them until Start runs again.
+                // Admins.ads flags follow the saved values here and in SoundChange and VibroChange.
                 if (PlayerPrefs.GetInt("sound") == 1)
                 {
                         soundButton.sprite = soundOn;
@@ -57,11 +56,13 @@ public class Parameters : MonoBehaviour
                 {
                         PlayerPrefs.SetInt("sound", 0);
                         soundButton.sprite = soundOff;
+                        Admins.ads.sound = false;
                 }
                 else
                 {
                         PlayerPrefs.SetInt("sound", 1);
                         soundButton.sprite = soundOn;
+                        Admins.ads.sound = true;
                 }
                 soundButton.SetNativeSize();
         }
@@ -71,11 +72,13 @@ public class Parameters : MonoBehaviour
                 {
                         PlayerPrefs.SetInt("vibro", 0);
                         vibroButton.sprite = vibroOff;
+                        Admins.ads.vibro = false;
                 }
                 else
                 {
                         PlayerPrefs.SetInt("vibro", 1);
                         vibroButton.sprite = vibroOn;
+                        Admins.ads.vibro = true;
                 }
                 vibroButton.SetNativeSize();
         }

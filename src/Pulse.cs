@@ -95,6 +95,7 @@ public class Pulse : MonoBehaviour
         }
         transparentGo = new GameObject();
         transparent = Instantiate(transparentGo, transform);
+        Destroy(transparentGo);
         transparent.name = "PulseVisual";
         transparent.AddComponent<MeshFilter>().mesh = meshOfParent;
         mr = transparent.AddComponent<MeshRenderer>();

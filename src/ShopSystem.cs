@@ -29,6 +29,7 @@ public class ShopSystem : MonoBehaviour
     public Transform parent;
     public Transform parent2;
     private GameObject skin;
+    private GameObject skin2;
     // Start is called before the first frame update
     void Start()
     {
@@ -39,13 +40,14 @@ public class ShopSystem : MonoBehaviour
         if (PlayerPrefs.HasKey("selectSkinId"))
         {
             Destroy(skin);
+            Destroy(skin2);
             if (skins[PlayerPrefs.GetInt("selectSkinId")] != null)
             {
                 // No skin preview is spawned in the scene with build index 3.
                 if (SceneManager.GetActiveScene().buildIndex != 3)
                 {
                     skin = Instantiate(skins[PlayerPrefs.GetInt("selectSkinId")], parent);
-                    Instantiate(skins[PlayerPrefs.GetInt("selectSkinId")], parent2);
+                    skin2 = Instantiate(skins[PlayerPrefs.GetInt("selectSkinId")], parent2);
                 }
             }
         }
@@ -63,13 +65,14 @@ public class ShopSystem : MonoBehaviour
         // Skin 0 is always owned.
         PlayerPrefs.SetInt("skin" + 0.ToString(), 1);
         Destroy(skin);
+        Destroy(skin2);
         // selectSkinId defaults to 0 when unset, and must be a valid index into skins.
         if (skins[PlayerPrefs.GetInt("selectSkinId")] != null)
         {
             if (SceneManager.GetActiveScene().buildIndex != 3)
             {
                 skin = Instantiate(skins[PlayerPrefs.GetInt("selectSkinId")], parent);
-                Instantiate(skins[PlayerPrefs.GetInt("selectSkinId")], parent2);
+                skin2 = Instantiate(skins[PlayerPrefs.GetInt("selectSkinId")], parent2);
             }
         }
         // buy, select and selected must be at least as long as buy, indexed by the same skin id.
@@ -96,12 +99,13 @@ public class ShopSystem : MonoBehaviour
         selected[id].SetActive(true);
         select[id].SetActive(false);
         Destroy(skin);
+        Destroy(skin2);
         if (skins[PlayerPrefs.GetInt("selectSkinId")] != null)
         {
             if (SceneManager.GetActiveScene().buildIndex != 3)
             {
                 skin = Instantiate(skins[PlayerPrefs.GetInt("selectSkinId")], parent);
-                Instantiate(skins[PlayerPrefs.GetInt("selectSkinId")], parent2);
+                skin2 = Instantiate(skins[PlayerPrefs.GetInt("selectSkinId")], parent2);
             }
         }
     }
@@ -124,12 +128,13 @@ public class ShopSystem : MonoBehaviour
             selected[id].SetActive(true);
             select[id].SetActive(false);
             Destroy(skin);
+            Destroy(skin2);
             if (skins[PlayerPrefs.GetInt("selectSkinId")] != null)
             {
                 if (SceneManager.GetActiveScene().buildIndex != 3)
                 {
                     skin = Instantiate(skins[PlayerPrefs.GetInt("selectSkinId")], parent);
-                    Instantiate(skins[PlayerPrefs.GetInt("selectSkinId")], parent2);
+                    skin2 = Instantiate(skins[PlayerPrefs.GetInt("selectSkinId")], parent2);
                 }
             }
         }

@@ -21,6 +21,9 @@ public class Bb2MapTests
         Assert.NotNull(Find("Bomb").GetComponent<BB2.Pulse>());
         Run("exit Hole Cube1", "enter Hole Bomb", "frames 43");
         Assert.Equal((true, "CLEARED: 33.33%", "Best: 40"), (Active("LoseUI"), Text("LoseCleared"), Text("LoseBest")));
+        Start(2, 3, false, ("level", 2), ("fakeLevel2", 6));
+        Run("key A", "key Space", "frames 2");
+        Assert.NotNull(Find("Rotate(Clone)"));
     }
 
     [Fact]
@@ -41,6 +44,9 @@ public class Bb2MapTests
         Start(2, 3, false, ("level", 1), ("fakeLevel2", 2));
         Run("enter Hole Bomb", "frames 43", "exit Hole Cube1", "exit Hole Cube2", "exit Hole Cube3", "frames 61");
         Assert.Equal((false, true), (Active("NextUI"), Active("LoseUI")));
+        Start(2, 3, false, ("level", 1), ("fakeLevel2", 2));
+        Run("exit Hole Cube1", "exit Hole Cube2", "exit Hole Cube3", "frames 30", "enter Hole Bomb", "frames 61");
+        Assert.Equal((true, 30f), (Active("NextUI"), PlayerPrefs.GetFloat("score")));
     }
 
     [Fact]
@@ -51,7 +57,7 @@ public class Bb2MapTests
         Run("exit Hole Cube1", "frames 120");
         Assert.InRange(Get<Image>("ProgressBar").fillAmount, 0.3f, 0.34f);
         Run("click Settings SoundChange");
-        Assert.Equal(("soundOff", 0), (Get<Image>("SoundButton").sprite.name, PlayerPrefs.GetInt("sound")));
+        Assert.Equal(("soundOff", 0, false), (Get<Image>("SoundButton").sprite.name, PlayerPrefs.GetInt("sound"), Admins.ads.sound));
         PlayerPrefs.SetInt("crystals", 100);
         Run("click BB2Shop SkinPrice 150", "click BB2Shop BuySkin 2");
         Assert.True(Active("BB2Buy2"));

@@ -189,6 +189,15 @@ public class GameTests
     }
 
     [Fact]
+    public void G8_LastBigLevelPreloadsTheFirst()
+    {
+        Start(3, 6, false, ("level", 114), ("fakeLevel2", 115));
+        SwallowAll();
+        Run("frames 61");
+        Assert.Equal((true, 2), (Active("NextUI"), Object.FindObjectsOfType<LevelInfo>().Length));
+    }
+
+    [Fact]
     public void G8_WinIsBlockedByALoss()
     {
         Start(3, 2, false, ("level", 1), ("fakeLevel2", 2));
@@ -197,6 +206,11 @@ public class GameTests
         SwallowAll();
         Run("frames 61");
         Assert.Equal((false, true), (Admins.ads.win, Active("LoseUI")));
+        Start(3, 2, false, ("level", 1), ("fakeLevel2", 2));
+        VoodooSauce.rewardedVideoAvailable = false;
+        SwallowAll();
+        Run("frames 30", "enter Hole Bomb", "frames 61");
+        Assert.Equal((true, false, 30f), (Active("NextUI"), Active("LoseUI"), PlayerPrefs.GetFloat("score")));
     }
 
     [Fact]
@@ -328,7 +342,7 @@ public class GameTests
         Start(3, 2, false, ("level", 5), ("fakeLevel2", 6));
         Run("frames 150");
         Assert.InRange(Find("Floor").transform.position.x, 0f, 2f);
-        Assert.True(Find("Floor").transform.position.x < 1.5f);
+        Assert.Equal(Mathf.PingPong(Time.time, 2), Find("Floor").transform.position.x, 3);
     }
 
     [Fact]
@@ -345,7 +359,7 @@ public class GameTests
     {
         Start();
         Run("click Settings SoundChange", "click Settings VibroChange");
-        Assert.Equal(("soundOff", "vibroOff", 0, true), (Get<Image>("SoundButton").sprite.name, Get<Image>("VibroButton").sprite.name, PlayerPrefs.GetInt("vibro"), Admins.ads.vibro));
+        Assert.Equal(("soundOff", "vibroOff", 0, false), (Get<Image>("SoundButton").sprite.name, Get<Image>("VibroButton").sprite.name, PlayerPrefs.GetInt("vibro"), Admins.ads.vibro));
         Run("key R", "frames 1", "exit Hole Cube1");
         Assert.Equal((false, false), (Admins.ads.sound, Admins.ads.vibro));
         Assert.DoesNotContain("TapticManager", Log.ToString());
@@ -363,6 +377,7 @@ public class GameTests
         Assert.Equal(("300", false, true, false), (Text("Crystals"), Active("Buy1"), Active("Selected1"), Active("Selected0")));
         Assert.Equal("Skin1(Clone)", Find("SkinSpot").transform.GetChild(0).name);
         Run("click Shop SetSkin 0", "frames 1", "click Shop PageOn");
+        Assert.Equal(1, Find("SkinSpot2").transform.childCount);
         Assert.Equal((true, true, true), (Active("Selected0"), Active("Select1"), Active("SkinsPage")));
         Start(3);
         Assert.Equal(0, Find("SkinSpot").transform.childCount);
@@ -424,6 +439,8 @@ public class GameTests
         Get<Slider>("HoleSlider").value = 0.5f;
         Run("frames 1");
         Assert.Equal((12f, 1.5f), (Find("MainCamera").transform.position.y, Find("Hole").transform.localScale.x));
+        var listeners = typeof(UnityEngine.Events.UnityEvent<Color>).GetField("listeners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        Assert.Single((System.Collections.ICollection)listeners.GetValue(Get<ColorPicker>("Picker").onValueChanged));
         Run("click MarketingEditor Bar 3", "click MarketingEditor OpenPicker 12");
         Assert.Equal((true, true, "Toon"), (Active("Picker"), Active("EditorBar3"), Get<MeshRenderer>("Floor").material.name));
         Get<ColorPicker>("Picker").CurrentColor = new Color(0.1f, 0.2f, 0.3f);
@@ -458,6 +475,11 @@ public class GameTests
         Assert.Equal((111, 121), (PlayerPrefs.GetInt("level"), PlayerPrefs.GetInt("fakelevel")));
         Run("key A");
         Assert.False(PlayerPrefs.HasKey("level"));
+        SwallowAll();
+        Run("frames 61");
+        Assert.True(Active("NextUI"));
+        Run("click NextButton Reload", "frames 2");
+        Assert.NotNull(Find("Move(Clone)"));
         Run("key R", "frames 1");
         Assert.Equal(3, SceneIndex);
         Run("key C", "frames 1");

@@ -10,7 +10,7 @@ public class StartTests
     [Fact]
     public void G1_VariantButtonsSaveVersionSetCohortAndLoadScene()
     {
-        foreach (var (button, v, cohort, scene) in new[] { ("BB1", 0, "Default", 1), ("BB1Camera", 4, "bb1ContrCamera", 3), ("BB1Closed", 5, null, 3), ("BB1Big", 6, null, 3) })
+        foreach (var (button, v, cohort, scene) in new[] { ("BB1", 0, "Default", 3), ("BB1Camera", 4, "bb1ContrCamera", 3), ("BB1Closed", 5, null, 3), ("BB1Big", 6, null, 3) })
         {
             Start(0, 9);
             Run("click ABTestManager " + button, "frames 1");

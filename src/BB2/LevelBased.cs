@@ -142,9 +142,9 @@ namespace BB2
             }
             
             GameObject level1 = null;
-            // While the tutorial counter is within the study list, the study level at the same
-            // index is used in place of the regular prefab.
-            if (PlayerPrefs.GetInt("fakeLevel2") - 1 < studyLevels.Length) {
+            // While the tutorial counter and the level index are within the study list, the study
+            // level at that index is used in place of the regular prefab.
+            if (PlayerPrefs.GetInt("fakeLevel2") - 1 < studyLevels.Length && level < studyLevels.Length) {
                 level1 = Instantiate(studyLevels[level]);
             }
             else if (level < levelPrefabs.Length) {
@@ -337,11 +337,12 @@ namespace BB2
             }
             loseBest.text = "Best: " + PlayerPrefs.GetFloat("bestScore");
             loseScore.text = score.ToString();
-            // With 3 of 40 pieces cleared this shows 7.5%. The "#.##" format shows a bare "%" when
-            // nothing is cleared.
-            loseCleared.text = "CLEARED: " + (currentBlock / maxBlock * 100).ToString("#.##") + "%";
-            // A loss resets the carried score, while a win keeps it for the next level.
-            PlayerPrefs.SetFloat("score", 0);
+            // With 3 of 40 pieces cleared this shows 7.5%, and with none 0%.
+            loseCleared.text = "CLEARED: " + (currentBlock / maxBlock * 100).ToString("0.##") + "%";
+            // A loss resets the carried score, while a win keeps it for the next level, even when a
+            // bomb follows the last piece.
+            if (!Admins.ads.win)
+                PlayerPrefs.SetFloat("score", 0);
             if (!Admins.ads.nextUI.activeSelf && !Admins.ads.loseUI.activeSelf && !Admins.ads.win) {
                 countlose++;
                 // countlose cycles from 0 to 5 and wraps back to 0.

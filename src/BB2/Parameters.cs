@@ -27,7 +27,7 @@ namespace BB2
                 PlayerPrefs.SetInt("vibro", 1);
             }
 
-            // The stored values are copied to Admins.ads only here at start.
+            // The stored values are copied to Admins.ads here at start and on each toggle.
             if (PlayerPrefs.GetInt("sound") == 1) {
                 soundButton.sprite = soundOn;
                 Admins.ads.sound = true;
@@ -52,17 +52,18 @@ namespace BB2
         }
 
         /// <summary>
-        /// The toggles save the setting and swap the sprite. Admins.ads.sound and vibro are only
-        /// updated on the next Start.
+        /// The toggles save the setting, swap the sprite and update Admins.ads.sound and vibro.
         /// </summary>
         public void SoundChange() {
            if (PlayerPrefs.GetInt("sound") == 1) {
                PlayerPrefs.SetInt("sound", 0);
                soundButton.sprite = soundOff;
+               Admins.ads.sound = false;
            }
            else {
                PlayerPrefs.SetInt("sound", 1);
                soundButton.sprite = soundOn;
+               Admins.ads.sound = true;
            }
            soundButton.SetNativeSize();
         }
@@ -71,10 +72,12 @@ namespace BB2
             if (PlayerPrefs.GetInt("vibro") == 1) {
                 PlayerPrefs.SetInt("vibro", 0);
                 vibroButton.sprite = vibroOff;
+                Admins.ads.vibro = false;
             }
             else {
                 PlayerPrefs.SetInt("vibro", 1);
                 vibroButton.sprite = vibroOn;
+                Admins.ads.vibro = true;
             }
             
             vibroButton.SetNativeSize();

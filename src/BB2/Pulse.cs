@@ -92,9 +92,10 @@ namespace BB2
             else {
                 meshOfParent = transform.GetChild(0).GetComponent<MeshFilter>().mesh;
             }
-            // The empty template object stays in the scene next to its copy.
+            // The empty template object is removed once it has been copied.
             transparentGo = new GameObject();
             transparent = Instantiate(transparentGo, transform);
+            Destroy(transparentGo);
             transparent.name = "PulseVisual";
             transparent.AddComponent<MeshFilter>();
             // The copy shares the parent's mesh, so the overlay matches its shape exactly.
