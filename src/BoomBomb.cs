@@ -43,12 +43,9 @@ public class BoomBomb : MonoBehaviour
             if (letters  != null)
             {
                 letters.transform.SetParent(null);
-                Vector3 direction = letters.transform.position - transform.position;
-                Vector3 normDirection = direction / direction.magnitude;
-
                 letters.gameObject.AddComponent<Rigidbody>();
             }
-            GameObject ps1 = Instantiate(ps, transform.parent.position, Quaternion.identity);
+            Instantiate(ps, transform.parent.position, Quaternion.identity);
         
         
         

@@ -33,14 +33,11 @@ public class GameController : MonoBehaviour
         else if(PlayerPrefs.GetInt("v")==4){
             version = Vers.bb1ControldAndLevels;
             Camera.main.fieldOfView = 61;
-            var transf = Camera.main.transform.parent;
-            transf.transform.localRotation = Quaternion.Euler(8f,0,0);
-            transf.transform.localPosition = new Vector3(0,4.66f,-6.3f);
+            var cameraParent = Camera.main.transform.parent;
+            cameraParent.localRotation = Quaternion.Euler(8f,0,0);
+            cameraParent.localPosition = new Vector3(0,4.66f,-6.3f);
             goMesh1.GetComponent<MeshFilter>().mesh = goMesh2.GetComponent<MeshFilter>().mesh = meshForGo;
-            var t = goMesh1.transform;
-            var t2 = goMesh2.transform;
-            var vect3Temp = new Vector3(13,17,17);
-            t2.localScale =  t.localScale = vect3Temp;
+            goMesh2.transform.localScale = goMesh1.transform.localScale = new Vector3(13,17,17);
             goMesh1.transform.localPosition=  new Vector3(0, 0.7f, -1.76f);
             goMesh2.transform.localPosition = new Vector3(-17.28976f, 16.33321f, 16.60848f);
         }

@@ -55,7 +55,7 @@ public class PanelUI : MonoBehaviour
                 // Moves about 7 × deltaTime of the remaining gap each frame; for example 3 of 10
                 // blocks heads toward 0.3. A maxBlock of 0 gives a division result of infinity or
                 // NaN.
-                sl.fillAmount = Mathf.Lerp(sl.fillAmount, (float)lb.currentBlock/lb.maxBlock, Time.deltaTime * 7f);
+                sl.fillAmount = Mathf.Lerp(sl.fillAmount, lb.currentBlock/lb.maxBlock, Time.deltaTime * 7f);
 
         }
 
