@@ -35,7 +35,7 @@ public class EditorForMarketing : MonoBehaviour
     public MeshRenderer pipe;
     public MeshRenderer bg;
 
-    Material planeMer;
+    Material planeMat;
     Material pipeMat;
     Material bgMat;
 
@@ -55,7 +55,7 @@ public class EditorForMarketing : MonoBehaviour
 
         // Fresh materials built from the same shaders, so painting never edits the shared scene
         // assets; they start with the shader's default colours until painted.
-        planeMer = new Material(plane.material.shader);
+        planeMat = new Material(plane.material.shader);
         pipeMat = new Material(pipe.material.shader);
         bgMat = new Material(bg.material.shader);
         startSize = hole.transform.localScale.x;
@@ -68,7 +68,7 @@ public class EditorForMarketing : MonoBehaviour
 
     public void OpenColorist()
     {
-        plane.material = planeMer;
+        plane.material = planeMat;
         pipe.material = pipeMat;
         bg.material = bgMat;
         paint = true;
@@ -76,7 +76,7 @@ public class EditorForMarketing : MonoBehaviour
 
     public void Bar(int id)
     {
-        // Sets the ads manager's lose flag while an editor panel is open; OffSettings clears it.
+        // Sets the Admins lose flag while an editor panel is open; OffSettings clears it.
         Admins.ads.lose = true;
         for (int i = 0; i < menu.Length; i++)
         {

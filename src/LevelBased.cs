@@ -226,8 +226,8 @@ public class LevelBased : MonoBehaviour
             foreach (var item in bmbs)
         {
             Instantiate(boomwave, item.transform);
-            var pull = item.AddComponent<Pulse>();
-            pull.bigSphere = sphere;
+            var pulse = item.AddComponent<Pulse>();
+            pulse.bigSphere = sphere;
         }
         }
         FindObjectOfType<Magnite>().Init();

@@ -38,36 +38,36 @@ public class Pulse : MonoBehaviour
                 bigSphereGo = Instantiate(bigSphere.gameObject, transform);
                 bigSphereGo.transform.localScale = Vector3.zero;
             }
-            string name = null;
+            string meshName = null;
             if (gameObject.tag != "power")
             {
-                name = GetComponent<MeshFilter>().mesh.name;
+                meshName = GetComponent<MeshFilter>().mesh.name;
             }
             else
             {
-                name = transform.GetChild(0).GetComponent<MeshFilter>().mesh.name;
+                meshName = transform.GetChild(0).GetComponent<MeshFilter>().mesh.name;
             }
             // Mesh names carry Unity's " Instance" suffix because reading .mesh makes a per-object
             // copy. Unmatched meshes keep a zero scaleOfMesh and a null material.
-            if (name == "Объект_Куб Instance")
+            if (meshName == "Объект_Куб Instance")
             {
                 scaleOfMesh = vectorOne * 1.55f;
                 min = 1.5f;
                 mat = Admins.ads.bombTransparent;
             }
-            else if (name == "1 Instance")
+            else if (meshName == "1 Instance")
             {
                 min = 1.2f;
                 scaleOfMesh = vectorOne * 1.54f;
                 mat = Admins.ads.bombTransparent;
             }
-            else if (name == "Объект_Пирамида Instance")
+            else if (meshName == "Объект_Пирамида Instance")
             {
                 min = 3f;
                 scaleOfMesh = vectorOne * 1.8f;
                 mat = Admins.ads.bombTransparent;
             }
-            else if (name == "Lightning Instance")
+            else if (meshName == "Lightning Instance")
             {
                     min = 3f;
                     scaleOfMesh = vectorOne * 1.5f;

@@ -72,10 +72,10 @@ public class Rewive : MonoBehaviour
         }
         else
         {
-            var o = GameObject.FindGameObjectsWithTag("Bomb");
-            foreach (var i in o)
+            var bombs = GameObject.FindGameObjectsWithTag("Bomb");
+            foreach (var bomb in bombs)
             {
-                Destroy(i);
+                Destroy(bomb);
             }
         }
     }
@@ -97,10 +97,10 @@ public class Rewive : MonoBehaviour
         }
         else
         {
-            var o = GameObject.FindGameObjectsWithTag("Bomb");
-            foreach (var i in o)
+            var bombs = GameObject.FindGameObjectsWithTag("Bomb");
+            foreach (var bomb in bombs)
             {
-                Destroy(i);
+                Destroy(bomb);
             }
         }
     }

@@ -15,7 +15,7 @@ public class ShopSystem : MonoBehaviour
     public GameObject[] selected;
 
     /// <summary>
-    /// sr is not used in the code shown.
+    /// sr is not used by the shop.
     /// </summary>
     public SpriteRenderer sr;
 

@@ -52,10 +52,10 @@ public class VH8_GenerationDefuldLevel : MonoBehaviour
                         {
                                 if (onEnableBomb == true)
                                 {
-                                        var bombs = Instantiate(bomb, parent);
-                                        bombs.transform.position = child.transform.position;
-                                        bombs.transform.eulerAngles = child.transform.eulerAngles;
-                                        bombs.transform.localScale = child.transform.localScale;
+                                        var newBomb = Instantiate(bomb, parent);
+                                        newBomb.transform.position = child.transform.position;
+                                        newBomb.transform.eulerAngles = child.transform.eulerAngles;
+                                        newBomb.transform.localScale = child.transform.localScale;
                                         Destroy(child.gameObject);
                                 }
                         }

@@ -141,17 +141,17 @@ namespace BB2
                 standardHole.SetActive(false);
             }
             
-            GameObject level1 = null;
+            GameObject tempLevel = null;
             // While the tutorial counter and the level index are within the study list, the study
             // level at that index is used in place of the regular prefab.
             if (PlayerPrefs.GetInt("fakeLevel2") - 1 < studyLevels.Length && level < studyLevels.Length) {
-                level1 = Instantiate(studyLevels[level]);
+                tempLevel = Instantiate(studyLevels[level]);
             }
             else if (level < levelPrefabs.Length) {
-                level1 = Instantiate(levelPrefabs[level]);
+                tempLevel = Instantiate(levelPrefabs[level]);
             }
-            // If neither branch ran, level1 is still null and this line throws.
-            li = level1.GetComponent<global::LevelInfo>();
+            // If neither branch ran, tempLevel is still null and this line throws.
+            li = tempLevel.GetComponent<global::LevelInfo>();
 
             for (int i = 0; i < polya.Length; i++) {
                 polya[i].material = li.ringColor;

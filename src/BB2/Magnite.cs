@@ -77,16 +77,16 @@ namespace BB2
         /// key.
         /// </summary>
         public void Init() {
-            var gos = GameObject.FindGameObjectsWithTag("Player");
+            var players = GameObject.FindGameObjectsWithTag("Player");
 
-            for (int i = 0; i < gos.Length; i++) {
-                rbDictionary.Add(gos[i], gos[i].GetComponent<Rigidbody>());
+            for (int i = 0; i < players.Length; i++) {
+                rbDictionary.Add(players[i], players[i].GetComponent<Rigidbody>());
             }
 
-            var gos2 = GameObject.FindGameObjectsWithTag("Bomb");
+            var bombs = GameObject.FindGameObjectsWithTag("Bomb");
 
-            for (int i = 0; i < gos2.Length; i++) {
-                rbDictionary.Add(gos2[i], gos2[i].GetComponent<Rigidbody>());
+            for (int i = 0; i < bombs.Length; i++) {
+                rbDictionary.Add(bombs[i], bombs[i].GetComponent<Rigidbody>());
             }
         }
         
@@ -101,10 +101,10 @@ namespace BB2
                     rb = rbDictionary[other.gameObject];
                 }
 
-                Vector3 vector3 = transform.position;
-                vector3.y = transform.position.y - 0.5f;
+                Vector3 target = transform.position;
+                target.y = transform.position.y - 0.5f;
                 // Unit vector toward a point 0.5 below the field's centre.
-                var dir = (vector3 - other.transform.position) / (vector3 - other.transform.position).magnitude;
+                var dir = (target - other.transform.position) / (target - other.transform.position).magnitude;
                 if (other.tag == "Bomb") {
                     // Bombs get a weak pull. Fever uses Acceleration, so the pull ignores mass.
                     rb.AddForce(dir * 5, ForceMode.Force);
